@@ -526,10 +526,10 @@ namespace MelneVan
                             continue;
                         }
 
-                        string[] directoryNames = zEntry.Name.Split('\\');
+                        string[] directoryNames = zEntry.Name.Split('/', '\\');
                         if (directoryNames.Length > 1)
                         {
-                            StringBuilder sb = new StringBuilder(strOutputFolder + fileInfo.Name);
+                            StringBuilder sb = new StringBuilder(strOutputFolder);
                             for (int j = 0; j < directoryNames.Length - 1; )
                             {
                                 sb.Append("\\"); sb.Append(directoryNames[j++]);
@@ -791,6 +791,11 @@ namespace MelneVan
 
         private void button1_VisibleChanged(object sender, EventArgs e)
         {
+            // 窗体显示前（构造函数中隐藏按钮时）不改提示
+            if (!IsHandleCreated)
+            {
+                return;
+            }
             if (_IsExecuted)
             {
                 lblDownZipMsg.Text = "点确定启动升级安装程序...";
