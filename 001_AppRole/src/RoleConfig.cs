@@ -399,7 +399,15 @@ namespace AppRole
         {
             Jiami j = new Jiami();
             string url = "http://www.shop.example/does.aspx?mode="+j.Encrypt(logname, "LINKKEY0") + "&key=" + j.Encrypt(psd, "LINKKEY0")+"&returnurl="+j.Encrypt("pay/pay.aspx?pid=" + RoleConfig.Pid, "LINKKEY0");
-            System.Diagnostics.Process.Start(url);
+            try
+            {
+                System.Diagnostics.Process.Start(url);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                //Mono 下外壳打不开网址时，交给 xdg-open
+                System.Diagnostics.Process.Start("xdg-open", "\"" + url + "\"");
+            }
         }
 
         /// <summary>
