@@ -22,6 +22,7 @@ namespace CadSign
       // swallows all exceptions anyway, cannot stop the event hooks.
       Autodesk.AutoCAD.ApplicationServices.Application.BeginQuit += new EventHandler(Application_BeginQuit);
       Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentActivated += new DocumentCollectionEventHandler(DocumentManager_DocumentActivated);
+      Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentCreateStarted += new DocumentCollectionEventHandler(dm_DocumentCreateStarted);
       AddToolBar();
     }
 
@@ -31,6 +32,19 @@ namespace CadSign
       // The managed document is passed to the signing logic as its COM AcadDocument, because
       // CADSignMethod takes late-bound COM arguments.
       object[] obj = { dm.MdiActiveDocument.AcadDocument };
+      // The drawing's save, plot and command events are hooked once: unhooking first keeps a
+      // drawing that is activated again from being hooked twice.
+      AcadDocument acadDoc = (AcadDocument)dm.MdiActiveDocument.AcadDocument;
+      acadDoc.BeginSave -= acadDoc_BeginSave;
+      acadDoc.BeginSave += acadDoc_BeginSave;
+      acadDoc.EndSave -= acadDoc_EndSave;
+      acadDoc.EndSave += acadDoc_EndSave;
+      acadDoc.BeginPlot -= acadDoc_BeginPlot;
+      acadDoc.BeginPlot += acadDoc_BeginPlot;
+      acadDoc.BeginCommand -= acadDoc_BeginCommand;
+      acadDoc.BeginCommand += acadDoc_BeginCommand;
+      acadDoc.EndCommand -= acadDoc_EndCommand;
+      acadDoc.EndCommand += acadDoc_EndCommand;
       ReflectionCOMCommand.CADSignMethod("LoadAllSign", obj);
       // Forces collection so released COM wrappers from the signing call are freed promptly.
       GC.Collect();
@@ -179,9 +193,9 @@ namespace CadSign
         // 添加菜单项目
         if (flag == false)
         {
-          // The item is added with the label without "(&D)", while the check above looks for the
-          // label with it, so this comparison and this label must be kept consistent together.
-          popUp.AddMenuItem(1, "DWG交互式电子签名工具", strName);
+          // The item is added with the same label that the check above looks for, so this
+          // comparison and this label must be kept consistent together.
+          popUp.AddMenuItem(1, "DWG交互式电子签名工具(&D)", strName);
         }
 
         // 显示菜单 
