@@ -84,12 +84,11 @@ namespace Program.Tests
             MemoryStream zip = new MemoryStream();
             using (ZipOutputStream output = new ZipOutputStream(zip))
             {
-                string marker = Path.Combine(Dir, "Marker.exe");
-                foreach (KeyValuePair<string, string> entry in new Dictionary<string, string> { { "setup.exe", marker }, { "PDFCreator.exe", marker }, { "sub/readme.txt", LocalXml } })
+                byte[] marker = File.ReadAllBytes(Path.Combine(Dir, "Marker.exe"));
+                foreach (KeyValuePair<string, byte[]> entry in new Dictionary<string, byte[]> { { "setup.exe", marker }, { "PDFCreator.exe", marker }, { "sub/readme.txt", new byte[] { 104, 105 } } })
                 {
                     output.PutNextEntry(new ZipEntry(entry.Key));
-                    byte[] data = File.ReadAllBytes(entry.Value);
-                    output.Write(data, 0, data.Length);
+                    output.Write(entry.Value, 0, entry.Value.Length);
                 }
             }
             server.Files["update.zip"] = zip.ToArray();
@@ -124,7 +123,7 @@ namespace Program.Tests
                         Assert.False(Ui.Get<ProgressBar>(updater, "progressBar1").Visible);
                         Assert.True(Wait(() => !File.Exists(Path.Combine(Dir, "update.zip"))));
                         Assert.True(File.Exists(Path.Combine(Package, "setup.exe")));
-                        Assert.Equal(File.ReadAllText(LocalXml), File.ReadAllText(Path.Combine(Package, "sub", "readme.txt")));
+                        Assert.Equal("hi", File.ReadAllText(Path.Combine(Package, "sub", "readme.txt")));
                         return Ui.Click(updater, "btnNext");
                     },
                     () => File.Exists(Path.Combine(Package, "PDFCreator.exe.ran")),
