@@ -67,6 +67,7 @@ namespace Program.Tests
         public void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\bravetix\" + Pname, false);
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\bravetix\" + Pname + "Other", false);
         }
 
         private static Func<bool> CloseMessage(string text)
@@ -202,6 +203,105 @@ namespace Program.Tests
                 Environment.SetEnvironmentVariable("PATH", path);
                 Directory.Delete(dir, true);
             }
+        }
+        [Fact]
+        public void Stored_state_round_trips_through_the_registry_encrypted_and_the_role_is_per_product()
+        {
+            RoleConfig config = new RoleConfig();
+            config.SetLogName("erin");
+            config.SetPassWord("pw4");
+            config.SetRePwdStatus();
+            config.SetAutoLogin("erin");
+            config.SetSn("SN-1");
+            config.SetFirstLogin();
+            Assert.Equal(new Jiami().Encrypt("erin", "LOCALKEY"), Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "1", ""));
+            Assert.Equal("erin", config.GetLogName());
+            Assert.Equal("pw4", config.GetPassWord());
+            Assert.Equal("1", config.GetRePwdStatus());
+            Assert.Equal("erin", config.GetAutoLogin());
+            Assert.Equal("SN-1", config.GetSn());
+            Assert.Equal("1", config.GetFirstLogin());
+            config.DeleteLogName();
+            config.DeletePsd();
+            config.DeleteRePwdStatus();
+            config.DeleteAutoLogin();
+            Assert.Equal("", config.GetLogName() + config.GetPassWord() + config.GetRePwdStatus() + config.GetAutoLogin());
+            Assert.False(config.CheckRole());
+            config.SetRole();
+            Assert.True(config.CheckRole());
+            RoleConfig.Pname = Pname + "Other";
+            Assert.False(config.CheckRole());
+        }
+
+        [Fact]
+        public void Auto_login_needs_a_stored_auto_login_equal_to_the_stored_name()
+        {
+            RoleConfig config = new RoleConfig();
+            Assert.False(config.IsAutoLogin());
+            config.SetLogName("frank");
+            config.SetAutoLogin("grace");
+            Assert.False(config.IsAutoLogin());
+            config.SetAutoLogin("frank");
+            Assert.True(config.IsAutoLogin());
+        }
+
+        [Fact]
+        public void Jiami_round_trips_with_each_key_and_refuses_text_it_did_not_make()
+        {
+            Jiami j = new Jiami();
+            foreach (string key in new[] { "LOCALKEY", "LINKKEY0", "SNKEY000" })
+            {
+                string secret = j.Encrypt("用户 a&b=c", key);
+                Assert.Equal(Uri.EscapeDataString(secret), secret);
+                Assert.Equal("用户 a&b=c", j.Decrypt(secret, key));
+            }
+            Assert.ThrowsAny<Exception>(() => j.Decrypt("not encrypted", "LOCALKEY"));
+            Assert.ThrowsAny<Exception>(() => j.Decrypt(j.Encrypt("x", "LINKKEY0"), "LOCALKEY"));
+            using (LicenceListener server = new LicenceListener())
+            {
+                Assert.Equal("0", new RoleConfig().CheckSn("not a serial"));
+                Assert.Empty(server.Requests);
+            }
+        }
+
+        [Fact]
+        public void An_unreachable_licence_server_gives_minus_one_and_a_message()
+        {
+            Assert.Equal(-1, RoleConfig.GetLimit());
+            Assert.Equal(-1, RoleConfig.GetFreeTime("henry"));
+            string answer = new RoleConfig().CheckUser("henry", "pw");
+            Assert.NotEqual("", answer);
+            Assert.NotEqual("true", answer);
+            Assert.NotEqual("false", answer);
+        }
+
+        [Fact]
+        public void GetMd5Hash_Type_and_the_events()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "abc");
+            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", RoleConfig.GetMd5Hash(file));
+            File.Delete(file);
+            using (Control control = new Control { Width = 100, Height = 50 })
+            {
+                new RoleConfig().Type(control, 4, 0.018);
+                using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+                {
+                    Assert.False(control.Region.IsVisible(0, 0, g));
+                    Assert.True(control.Region.IsVisible(50, 25, g));
+                }
+            }
+            int free = 0, paid = 0;
+            RoleConfig.FreeDelegate onFree = () => free++;
+            RoleConfig.FufeiDelegate onPaid = () => paid++;
+            RoleConfig.FreeEvent += onFree;
+            RoleConfig.FufeiEvent += onPaid;
+            RoleConfig.BravetixFreeEvent();
+            RoleConfig.BravetixFuFeiEvent();
+            RoleConfig.FreeEvent -= onFree;
+            RoleConfig.FufeiEvent -= onPaid;
+            Assert.Equal(1, free);
+            Assert.Equal(1, paid);
         }
     }
 }
