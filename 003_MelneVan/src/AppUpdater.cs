@@ -456,9 +456,9 @@ namespace MelneVan
                 {
                     OutLine();
                     killThread();
-                    lblDownZipMsg.Text = "正在从服务器下载最新版本的客户端系统...";
+                    Invoke(new DownZipFileInfo(() => lblDownZipMsg.Text = "正在从服务器下载最新版本的客户端系统..."));
                     client.DownloadFile(_strServerFileUrl, _strClientDiskStorageDirectory);
-                    lblDownZipMsg.Text = "正在解压客户端软件...";
+                    Invoke(new DownZipFileInfo(() => lblDownZipMsg.Text = "正在解压客户端软件..."));
                     UnZip(_strClientDiskStorageDirectory, _strUpdatedSystemFilesDirectory);
                     IsNeedDownload = false;
                 }
