@@ -282,15 +282,19 @@ namespace Program.Tests
             File.WriteAllText(file, "abc");
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", RoleConfig.GetMd5Hash(file));
             File.Delete(file);
-            using (Control control = new Control { Width = 100, Height = 50 })
+            // controls live on the UI thread, which Mono's WinForms synchronization context then keeps
+            Ui.Run(() =>
             {
-                new RoleConfig().Type(control, 4, 0.018);
-                using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+                using (Control control = new Control { Width = 100, Height = 50 })
                 {
-                    Assert.False(control.Region.IsVisible(0, 0, g));
-                    Assert.True(control.Region.IsVisible(50, 25, g));
+                    new RoleConfig().Type(control, 4, 0.018);
+                    using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+                    {
+                        Assert.False(control.Region.IsVisible(0, 0, g));
+                        Assert.True(control.Region.IsVisible(50, 25, g));
+                    }
                 }
-            }
+            });
             int free = 0, paid = 0;
             RoleConfig.FreeDelegate onFree = () => free++;
             RoleConfig.FufeiDelegate onPaid = () => paid++;
