@@ -101,7 +101,7 @@ namespace Autodesk.AutoCAD.Interop
 
         public AcadMenuGroup Item(object index)
         {
-            return index is int ? groups[(int)index] : groups.Find(g => g.Name == (string)index);
+            return groups.Find(g => g.Name == (string)index);
         }
 
         internal AcadMenuGroup Add(string name, AcadMenuBar menuBar)
@@ -161,7 +161,7 @@ namespace Autodesk.AutoCAD.Interop
 
         public AcadPopupMenu Item(object index)
         {
-            return index is int ? menus[(int)index] : menus.Find(m => m.Name == (string)index);
+            return menus[(int)index];
         }
 
         public AcadPopupMenu Add(string menuName)
@@ -238,7 +238,7 @@ namespace Autodesk.AutoCAD.Interop
 
         public AcadToolbar Item(object index)
         {
-            return index is int ? toolbars[(int)index] : toolbars.Find(t => t.Name == (string)index);
+            return toolbars[(int)index];
         }
 
         public AcadToolbar Add(string toolbarName)
