@@ -194,13 +194,13 @@ namespace AppRole
         public void DeleteLogName()
         {
             RegistryKey currentUser = Registry.LocalMachine;
-            RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true);
+            using (RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true))
             if (software != null)
             {
-                RegistryKey bravetix = software.OpenSubKey("bravetix", true);
+                using (RegistryKey bravetix = software.OpenSubKey("bravetix", true))
                 if (bravetix != null)
                 {
-                    RegistryKey ev = bravetix.OpenSubKey(Pname, true);
+                    using (RegistryKey ev = bravetix.OpenSubKey(Pname, true))
                     if (ev != null)
                     {
                         object o = ev.GetValue(Pname + "1", null);
@@ -247,13 +247,13 @@ namespace AppRole
         public void DeletePsd()
         {
             RegistryKey currentUser = Registry.LocalMachine;
-            RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true);
+            using (RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true))
             if (software != null)
             {
-                RegistryKey bravetix = software.OpenSubKey("bravetix", true);
+                using (RegistryKey bravetix = software.OpenSubKey("bravetix", true))
                 if (bravetix != null)
                 {
-                    RegistryKey ev = bravetix.OpenSubKey(Pname, true);
+                    using (RegistryKey ev = bravetix.OpenSubKey(Pname, true))
                     if (ev != null)
                     {
                         object o = ev.GetValue(Pname + "2", null);
@@ -321,13 +321,13 @@ namespace AppRole
         public void DeleteRePwdStatus()
         {
             RegistryKey currentUser = Registry.LocalMachine;
-            RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true);
+            using (RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true))
             if (software != null)
             {
-                RegistryKey bravetix = software.OpenSubKey("bravetix", true);
+                using (RegistryKey bravetix = software.OpenSubKey("bravetix", true))
                 if (bravetix != null)
                 {
-                    RegistryKey ev = bravetix.OpenSubKey(Pname, true);
+                    using (RegistryKey ev = bravetix.OpenSubKey(Pname, true))
                     if (ev != null)
                     {
                         object o = ev.GetValue(Pname + "7", null);
@@ -373,13 +373,13 @@ namespace AppRole
         public void DeleteAutoLogin()
         {
             RegistryKey currentUser = Registry.LocalMachine;
-            RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true);
+            using (RegistryKey software = currentUser.OpenSubKey("SOFTWARE", true))
             if (software != null)
             {
-                RegistryKey bravetix = software.OpenSubKey("bravetix", true);
+                using (RegistryKey bravetix = software.OpenSubKey("bravetix", true))
                 if (bravetix != null)
                 {
-                    RegistryKey ev = bravetix.OpenSubKey(Pname, true);
+                    using (RegistryKey ev = bravetix.OpenSubKey(Pname, true))
                     if (ev != null)
                     {
                         object o = ev.GetValue(Pname + "9", null);
