@@ -217,6 +217,11 @@ namespace Program.Tests
             Assert.Equal(new Jiami().Encrypt("erin", "LOCALKEY"), Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "1", ""));
             Assert.Equal("erin", config.GetLogName());
             Assert.Equal("pw4", config.GetPassWord());
+            // the password is not kept under the key in the source; one stored that way before still reads
+            string stored = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", "");
+            Assert.ThrowsAny<Exception>(() => new Jiami().Decrypt(stored, "LOCALKEY"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", new Jiami().Encrypt("old", "LOCALKEY"));
+            Assert.Equal("old", config.GetPassWord());
             Assert.Equal("1", config.GetRePwdStatus());
             Assert.Equal("erin", config.GetAutoLogin());
             Assert.Equal("SN-1", config.GetSn());

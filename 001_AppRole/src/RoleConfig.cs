@@ -221,8 +221,8 @@ namespace AppRole
         /// <returns></returns>
         public void SetPassWord(string psd)
         {
-            Jiami j = new Jiami();
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", j.Encrypt(psd, "LOCALKEY"), Microsoft.Win32.RegistryValueKind.String);
+            //密码用当前用户的 DPAPI 保护，不用源码中的固定密钥
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(psd), null, DataProtectionScope.CurrentUser)), Microsoft.Win32.RegistryValueKind.String);
         }
         /// <summary>
         /// 读取密码
@@ -233,7 +233,16 @@ namespace AppRole
             try
             {
                 Jiami j = new Jiami();
-                return j.Decrypt(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", "").ToString(), "LOCALKEY");
+                string psd = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\bravetix\" + Pname, Pname + "2", "").ToString();
+                try
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(psd), null, DataProtectionScope.CurrentUser));
+                }
+                catch (CryptographicException)
+                {
+                    //旧版以固定密钥写入的密码
+                    return j.Decrypt(psd, "LOCALKEY");
+                }
             }
             catch (Exception ex)
             {
