@@ -76,8 +76,8 @@ namespace Program.Tests
                 + "</ShowVersion><RunFile></RunFile><ThirdSidePlatform></ThirdSidePlatform><Files>" + list + "</Files></VersionConfig>";
         }
 
-        /// <summary>A server with version 1.0.1.0 and a zip holding setup.exe, PDFCreator.exe and sub/readme.txt, without folder entries.</summary>
-        private static UpdateServer ServeUpdate(string localShowVersion, string serverShowVersion)
+        /// <summary>A server with version 1.0.1.0 and a zip holding setup.exe, PDFCreator.exe, sub/readme.txt and the given number of many/N%100/N.txt, without folder entries.</summary>
+        private static UpdateServer ServeUpdate(string localShowVersion, string serverShowVersion, int many = 0)
         {
             UpdateServer server = new UpdateServer();
             server.Files["BRAVETIXVersion.xml"] = System.Text.Encoding.UTF8.GetBytes(VersionXml(UpdateServer.Url, "1.0.1.0", serverShowVersion, "update.zip", "1.0.1.0"));
@@ -90,6 +90,7 @@ namespace Program.Tests
                     output.PutNextEntry(new ZipEntry(entry.Key));
                     output.Write(entry.Value, 0, entry.Value.Length);
                 }
+                for (int i = 0; i < many; i++) output.PutNextEntry(new ZipEntry("many/" + i % 100 + "/" + i + ".txt"));
             }
             server.Files["update.zip"] = zip.ToArray();
             File.WriteAllText(LocalXml, VersionXml(UpdateServer.Url, "1.0.0.0", localShowVersion, "update.zip", "1.0.0.0"));
@@ -111,7 +112,8 @@ namespace Program.Tests
         [Fact]
         public void Updater_shows_both_versions_downloads_and_unzips_then_continues_the_printer_install()
         {
-            using (ServeUpdate("", ""))
+            // a package whose unzip outlasts the progress bar's run: the install is offered only once it is unpacked
+            using (ServeUpdate("", "", 10000))
             {
                 AppUpdater updater = null;
                 Ui.Run(() => (updater = new AppUpdater()).ShowDialog(),
@@ -121,7 +123,8 @@ namespace Program.Tests
                     () =>
                     {
                         Assert.False(Ui.Get<ProgressBar>(updater, "progressBar1").Visible);
-                        Assert.True(Wait(() => !File.Exists(Path.Combine(Dir, "update.zip"))));
+                        Assert.False(File.Exists(Path.Combine(Dir, "update.zip")));
+                        Assert.True(File.Exists(Path.Combine(Package, "many", "99", "9999.txt")));
                         Assert.True(File.Exists(Path.Combine(Package, "setup.exe")));
                         Assert.Equal("hi", File.ReadAllText(Path.Combine(Package, "sub", "readme.txt")));
                         return Ui.Click(updater, "btnNext");

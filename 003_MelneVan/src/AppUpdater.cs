@@ -460,6 +460,7 @@ namespace MelneVan
                     client.DownloadFile(_strServerFileUrl, _strClientDiskStorageDirectory);
                     Invoke(new DownZipFileInfo(() => lblDownZipMsg.Text = "正在解压客户端软件..."));
                     UnZip(_strClientDiskStorageDirectory, _strUpdatedSystemFilesDirectory);
+                    unZipThread.Join();
                     IsNeedDownload = false;
                 }
                 catch
