@@ -370,6 +370,7 @@ namespace MelneVan
                             p.Kill();
                             p.Close();
                             Thread.Sleep(100);
+                            continue;
                         }
                     }
 
