@@ -573,7 +573,10 @@ namespace MelneVan
                                     fileStream.Close();
                                 }
                             }
-                            catch { }
+                            catch
+                            {
+                                worker.CancelAsync();
+                            }
                         }
                     }
                 }
