@@ -90,6 +90,13 @@ namespace MelneVan
                 {
                     bConnect = false;
                 }
+                finally
+                {
+                    if (sr != null)
+                    {
+                        sr.Close();
+                    }
+                }
 
                 if (bConnect)
                 {

@@ -154,6 +154,13 @@ namespace MelneVan
             {
                 bConnect = false;
             }
+            finally
+            {
+                if (sr != null)
+                {
+                    sr.Close();
+                }
+            }
 
             #region 更新
             if (bConnect)
@@ -477,6 +484,10 @@ namespace MelneVan
                     {
                         unZipThread.Abort();
                     }
+                }
+                finally
+                {
+                    client.Dispose();
                 }
             });
             DownFileThread.Name = "DownFile";

@@ -9,7 +9,7 @@ namespace MelneVan
         {
             bool isexits = false;
             RegistryKey LM = Registry.LocalMachine;
-            RegistryKey key_PDF = LM.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Print\\Printers\\PDFCreator");
+            using (RegistryKey key_PDF = LM.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Print\\Printers\\PDFCreator"))
             if (key_PDF != null)
             {
                 string PrinterName = key_PDF.GetValue("Name").ToString();
