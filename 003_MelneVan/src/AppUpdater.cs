@@ -714,6 +714,7 @@ namespace MelneVan
                     }
                     catch
                     {
+                        throw;
                     }
                 }
             }
@@ -746,6 +747,7 @@ namespace MelneVan
         {
             bool isSuccess = false;
             File.Copy(oldFilePath, newFilePath);
+            isSuccess = true;
             return isSuccess;
         }
         #endregion
@@ -758,6 +760,7 @@ namespace MelneVan
         {
             bool isSuccess = false;
             DeleteDirectoryAndFiles(directory);
+            isSuccess = Directory.GetFileSystemEntries(directory).Length == 0;
             return isSuccess;
         }
 
